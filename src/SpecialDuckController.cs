@@ -26,7 +26,7 @@ public class SpecialDuckController : MonoBehaviour
 		position.x -=  speedSeconds * Time.deltaTime;
 		transform.position = position;
 			
-		if (gameObject.transform.position.x < -9) gameObject.renderer.material = specialMaterial;
+		if (gameObject.transform.position.x < -9) gameObject.GetComponent<Renderer>().material = specialMaterial;
 		if (gameObject.transform.position.x < -16)	{
 			TimeController.missedDucks += 1;
 			Destroy(gameObject);
