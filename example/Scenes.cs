@@ -31,7 +31,7 @@ public static class Scenes
     {
         var ball = Body(Make("CannonBall", prefab: true), "CannonBall", 10, false);
         var sphere = ball.gameObject.AddComponent<CannonSphereController>();
-        sphere.strength = 120;
+        sphere.strength = 130;
         sphere.rotationMaterial = new[] { Paint("DeadDuckLeft"), Paint("DeadDuckRight") };
         sphere.bullet = ball;
 
@@ -44,18 +44,18 @@ public static class Scenes
         barrel.AddComponent<CannonShootingController>().sphere = ball;
 
         var ducks = Make("GenerateDuck").AddComponent<GenerateDuck>();
-        ducks.generateDelay = 3;
+        ducks.generateDelay = 5;
         ducks.nextRightDuckGreen = Duck("DuckRight", true);
         ducks.nextLefttDuckGreen = Duck("DuckLeft", false);
 
         var specialDucks = Make("GenerateSpecialDuck").AddComponent<GenerateSpecialDuck>();
         specialDucks.instSpecialDelay = level > 1;
-        specialDucks.generateSpecialDelay = 4;
+        specialDucks.generateSpecialDelay = 5;
         var specialDuck = Body(Make("SpecialDuck", "SpecialDuck", prefab: true), "SpecialDuck", 1, false);
         specialDuck.gameObject.AddComponent<SpecialDuckController>().specialMaterial = Paint("SpecialDuckTurning");
         specialDucks.nextSpecialDuck = specialDuck;
 
-        Make("TimeController").AddComponent<TimeController>().runtimeInSeconds = 40;
+        Make("TimeController").AddComponent<TimeController>().runtimeInSeconds = 30;
         Make("Floor", "Floor", new Vector3(0, -6, 5));
     }
 
