@@ -321,10 +321,10 @@ public class GameTests : IDisposable
     [Fact]
     public void ScoresOutliveTheProgramHighestOnTop()
     {
-        Play("click Enter Nickname!", "type Ann", "click New Game!", "space 1", "hit DuckLeft", "wait 1600");
-        Assert.Contains("TextField: Nickname: Ann    Score: 10", Start());
-        Play("click Enter Nickname!", "type Bob", "click New Game!", "space 1", "hit DuckLeft", "space 1", "hit DuckRight", "wait 1600");
-        Assert.Contains("TextField: Nickname: Bob    Score: 20\nTextField: Nickname: Ann    Score: 10", Start());
+        Play("click Enter Nickname!", "type Ann", "click New Game!", "space 1", "hit DuckLeft", "space 1", "hit DuckRight", "wait 1600");
+        Assert.Contains("TextField: Nickname: Ann    Score: 20", Start());
+        Play("click Enter Nickname!", "type Bob", "click New Game!", "space 1", "hit DuckLeft", "wait 1600");
+        Assert.Contains("TextField: Nickname: Ann    Score: 20\nTextField: Nickname: Bob    Score: 10", Start());
     }
 
     [Fact]
@@ -332,7 +332,7 @@ public class GameTests : IDisposable
     {
         PlayerPrefsX.SetIntArray("scores", new[] { 30, -5, 0 });
         Assert.Equal(new[] { 30, -5, 0 }, PlayerPrefsX.GetIntArray("scores"));
-        var names = new[] { "Ann", "", "a|b:3", "Zoë\nnew line" };
+        var names = new[] { " Ann ", "", "a|b:3", "Zoë\nnew line" };
         PlayerPrefsX.SetStringArray("names", names);
         Assert.Equal(names, PlayerPrefsX.GetStringArray("names"));
         Assert.Empty(PlayerPrefsX.GetIntArray("missing"));
