@@ -221,7 +221,7 @@ public class GameTests : IDisposable
         Play("wait 2");
         var duck = Tagged("SpecialDuck").Single();
         var x = duck.transform.position.x;
-        var screen = Play("wait 10", "space 1");
+        Play("wait 10", "space 1");
         Assert.Equal(x - 6 * 12 * Time.deltaTime, duck.transform.position.x, 3);
         Play("hit SpecialDuck");
         Assert.Equal("DeadDuckLeft", duck.GetComponent<Renderer>().material.name);
