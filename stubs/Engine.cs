@@ -67,10 +67,14 @@ namespace UnityEngine
         // The physics' report of a contact: both objects get OnCollisionEnter.
         public static void Touch(GameObject first, GameObject second)
         {
-            foreach (var behaviour in first.components.OfType<MonoBehaviour>().ToList())
-                Call(behaviour, "OnCollisionEnter", new Collision { gameObject = second });
-            foreach (var behaviour in second.components.OfType<MonoBehaviour>().ToList())
-                Call(behaviour, "OnCollisionEnter", new Collision { gameObject = first });
+            Collide(first, second);
+            Collide(second, first);
+        }
+
+        static void Collide(GameObject gameObject, GameObject other)
+        {
+            foreach (var behaviour in gameObject.components.OfType<MonoBehaviour>().ToList())
+                Call(behaviour, "OnCollisionEnter", new Collision { gameObject = other });
         }
 
         static List<MonoBehaviour> Behaviours(bool started) =>
