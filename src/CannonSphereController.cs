@@ -67,6 +67,7 @@ public class CannonSphereController : MonoBehaviour
             var duckPosition = collision.gameObject.transform.position;
             duckPosition.z = 2;
             collision.gameObject.transform.position = duckPosition;
+            collision.gameObject.tag = "Untagged";
             Destroy(collision.gameObject, 5.5f);
             TimeController.duckCounter--;
             TimeController.DucksKilled++;

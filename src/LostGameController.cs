@@ -24,6 +24,7 @@ public class LostGameController : UnityEngine.MonoBehaviour
         playerScores = new Array();
         sortingPlayers = new Hashtable();
         counter = 0;
+        oldScore = 0;
         prefsX = (PlayerPrefsX)gameObject.GetComponent("PlayerPrefsX");
         int userpoints;
         int[] list = PlayerPrefsX.GetIntArray(MainMenuController.userName);

@@ -20,6 +20,7 @@ public class WonAllGameController : MonoBehaviour
     	playerScores = new UnityScript.Lang.Array();
     	sortingPlayers = new Hashtable();
     	counter = 0;
+    	oldScore = 0;
         prefsX = gameObject.GetComponent("PlayerPrefsX") as PlayerPrefsX;
     	foreach (int score in PlayerPrefsX.GetIntArray(MainMenuController.userName))
     	{

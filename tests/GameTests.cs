@@ -46,15 +46,14 @@ public class GameTests : IDisposable
 
     static float Force(string screen) => float.Parse(Regex.Match(screen, "Bullet Force: (\\S+)").Groups[1].Value, CultureInfo.InvariantCulture);
 
-    // Shoots each flying duck once no dead duck of its tag is left to be hit instead, until the level ends.
+    // Shoots each flying duck, until the level ends.
     static string ShootDucks()
     {
         var level = Application.loadedLevel;
         var screen = "";
         while (Application.loadedLevel == level)
         {
-            var ducks = Engine.objects.Where(o => o.tag.Contains("Duck")).ToList();
-            var target = ducks.FirstOrDefault(d => !ducks.Any(o => o.tag == d.tag && o.GetComponent<Rigidbody>().useGravity));
+            var target = Engine.objects.FirstOrDefault(o => o.tag.Contains("Duck"));
             screen = target == null ? Play("wait 5") : Play("space 1", "hit " + target.tag);
         }
         return screen;
@@ -155,11 +154,15 @@ public class GameTests : IDisposable
         Assert.Equal("DeadDuckLeft", duck.GetComponent<Renderer>().material.name);
         Assert.Contains("Ducks to Hit: 9", screen);
         Assert.Equal(1, TimeController.DucksKilled);
+        Play("space 1");
+        Engine.Touch(Ball, duck);
+        Assert.Contains("Ducks to Hit: 9", Play("wait 1"));
+        Assert.Equal(1, TimeController.DucksKilled);
         var position = duck.transform.position;
         Play("wait 100");
         Assert.Equal(position.x, duck.transform.position.x);
         Assert.True(duck.transform.position.y < position.y - 1);
-        Play("wait 170");
+        Play("wait 167");
         Assert.Contains(duck, Engine.objects);
         Play("wait 5");
         Assert.DoesNotContain(duck, Engine.objects);
@@ -290,7 +293,7 @@ public class GameTests : IDisposable
         screen = Play("space 1", "hit DuckLeft", "wait 1600", "wait 1");
         Assert.Contains("TextField: Nickname: Ann    Score: 20", screen);
         Assert.Contains("Your Score was: 10", screen);
-        Play("click Try Again!", "space 1", "hit DuckLeft", "space 1", "hit DuckRight", "space 1", "hit DuckLeft");
+        Play("click Try Again!", "space 1", "hit DuckLeft", "space 1", "hit DuckRight", "wait 250", "space 1", "hit DuckLeft");
         screen = Play("wait 1600", "wait 1");
         Assert.Contains("TextField: Nickname: Ann    Score: 30", screen);
         Assert.DoesNotContain("Score: 20", screen);
