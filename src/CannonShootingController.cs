@@ -25,7 +25,7 @@ public class CannonShootingController : MonoBehaviour
             }
         }else if (Input.GetKeyUp(KeyCode.Space))
         {
-            var sphereInstance = (Rigidbody)Instantiate(sphere, new Vector3(transform.position.x, transform.position.y, 5), transform.rotation);
+            var sphereInstance = Instantiate(sphere, new Vector3(transform.position.x, transform.position.y, 5), transform.rotation);
             sphereInstance.AddRelativeForce(Vector3.up * (amountOfForce + 0.3f) * 10000);
         } else
         {

@@ -30,27 +30,23 @@ public class CannonSphereController : MonoBehaviour
         {
             // Destroy the ball first
             Destroy(gameObject);
-            DuckController duck;
-            SpecialDuckController specialDuck;
 
-            if ((collision.gameObject.tag == "DuckLeft" || collision.gameObject.tag == "DuckRight"))
+            if (collision.gameObject.tag == "DuckLeft" || collision.gameObject.tag == "DuckRight")
             {
-                duck = (DuckController)collision.gameObject.GetComponent("DuckController");
                 DuckController.speedSeconds = 0;
-                Destroy(duck);
+                Destroy(collision.gameObject.GetComponent("DuckController"));
             }
             else if ( collision.gameObject.tag == "SpecialDuck")
             {
-                specialDuck = (SpecialDuckController)collision.gameObject.GetComponent("SpecialDuckController");
                 SpecialDuckController.speedSeconds = 0;
-                Destroy(specialDuck);
+                Destroy(collision.gameObject.GetComponent("SpecialDuckController"));
             }
             if (collision.gameObject.tag == "SpecialDuck")
             {
                 collision.gameObject.GetComponent<Renderer>().material = rotationMaterial[0];
                 for (int i = 0; i < 6; i++)
                 {
-                    var bulletInstance = (Rigidbody)Instantiate(bullet, new Vector3(collision.gameObject.transform.position.x,collision.gameObject.transform.position.y,5), transform.rotation);
+                    var bulletInstance = Instantiate(bullet, new Vector3(collision.gameObject.transform.position.x,collision.gameObject.transform.position.y,5), transform.rotation);
                     bulletInstance.AddRelativeForce(new Vector3(1, 1, 1) * 0.2f * 10000);
                 }
             }else if (collision.gameObject.tag == "DuckLeft")

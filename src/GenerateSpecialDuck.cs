@@ -25,7 +25,7 @@ public class GenerateSpecialDuck : MonoBehaviour
 
     public virtual void  CreateSpecialDuck ()
     {
-        var specialDuck = Instantiate(nextSpecialDuck, new Vector3(UnityEngine.Random.Range(15, 18),UnityEngine.Random.Range(1, 5), 5), Quaternion.identity);
+        Instantiate(nextSpecialDuck, new Vector3(UnityEngine.Random.Range(15, 18),UnityEngine.Random.Range(1, 5), 5), Quaternion.identity);
     }
 
     public virtual void  Main ()

@@ -64,8 +64,8 @@ public class TimeController : MonoBehaviour
 	{
 		// show time, missed ducks and ducks left to hit 
 		GUI.color = Color.black;
-		GUI.Label(new Rect((float)40, (float)8, (float)200, (float)50), "Time Passed: " + Counter2);
-		GUI.Label(new Rect((float)180, (float)8, (float)200, (float)50), "Missed Ducks: " + missedDucks);
-		GUI.Label(new Rect((float)330, (float)8, (float)200, (float)50), "Ducks to Hit: " + duckCounter);
+		GUI.Label(new Rect(40, 8, 200, 50), "Time Passed: " + Counter2);
+		GUI.Label(new Rect(180, 8, 200, 50), "Missed Ducks: " + missedDucks);
+		GUI.Label(new Rect(330, 8, 200, 50), "Ducks to Hit: " + duckCounter);
 	}
 }
