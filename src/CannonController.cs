@@ -16,9 +16,8 @@ public class CannonController : MonoBehaviour
     {
         if (gameObject.transform.position.x < -13.3f)
         {
-            var min = 13.3f;
             var pos = transform.position;
-            pos.x = min;
+            pos.x = 13.3f;
             transform.position = pos;
         } else
         {
@@ -26,9 +25,8 @@ public class CannonController : MonoBehaviour
         }
         if (gameObject.transform.position.x > 13.3f)
         {
-            var max = -13.3f;
             var pos = transform.position;
-            pos.x = max;
+            pos.x = -13.3f;
             transform.position = pos;
         } else
         {

@@ -25,14 +25,13 @@ public class GenerateDuck : MonoBehaviour
 
     public virtual void  CreateDuck ()
     {
-        var duckPrefabs = ducks;
-        for (var i = 0; i < duckPrefabs.Length; i++)
+        for (var i = 0; i < ducks.Length; i++)
         {
-            var value = duckPrefabs[i];
-            if (value.tag == "DuckRight")
-                Instantiate(value, new Vector3(UnityEngine.Random.Range(-18, -15),UnityEngine.Random.Range(1, 9), 5), Quaternion.identity);
+            var duckPrefab = ducks[i];
+            if (duckPrefab.tag == "DuckRight")
+                Instantiate(duckPrefab, new Vector3(UnityEngine.Random.Range(-18, -15),UnityEngine.Random.Range(1, 9), 5), Quaternion.identity);
             else
-                Instantiate(value, new Vector3(UnityEngine.Random.Range(15, 18),UnityEngine.Random.Range(1, 9), 5), Quaternion.identity);	
+                Instantiate(duckPrefab, new Vector3(UnityEngine.Random.Range(15, 18),UnityEngine.Random.Range(1, 9), 5), Quaternion.identity);	
         }
     }
 
