@@ -26,12 +26,10 @@ public class LostGameController : UnityEngine.MonoBehaviour
         counter = 0;
         oldScore = 0;
         prefsX = (PlayerPrefsX)gameObject.GetComponent("PlayerPrefsX");
-        int userpoints;
-        int[] list = PlayerPrefsX.GetIntArray(MainMenuController.userName);
-        for (int i = 0; i < list.Length; i++)
+        int[] scores = PlayerPrefsX.GetIntArray(MainMenuController.userName);
+        for (int i = 0; i < scores.Length; i++)
         {
-            userpoints = list[i];
-            oldScore = userpoints;
+            oldScore = scores[i];
         }
         if (oldScore < TimeController.DucksKilled * 10)
         {
@@ -39,10 +37,10 @@ public class LostGameController : UnityEngine.MonoBehaviour
             if (UnityEngine.PlayerPrefs.HasKey("allPlayers"))
             {
                 // Load current players
-                string[] list2 = PlayerPrefsX.GetStringArray("allPlayers");
-                for (int j = 0; j < list2.Length; j++)
+                string[] nicknames = PlayerPrefsX.GetStringArray("allPlayers");
+                for (int j = 0; j < nicknames.Length; j++)
                 {
-                    var nickname = list2[j];
+                    var nickname = nicknames[j];
                     if (MainMenuController.userName == nickname)
                         containsUser = true;
                     playerNicknames.Add(nickname);
@@ -111,14 +109,14 @@ public class LostGameController : UnityEngine.MonoBehaviour
         playerScores.Sort();
         foreach (object score in playerScores)
         {
-            string[] list = PlayerPrefsX.GetStringArray("allPlayers");
-            for (int j = 0; j < list.Length; j++)
+            string[] nicknames = PlayerPrefsX.GetStringArray("allPlayers");
+            for (int j = 0; j < nicknames.Length; j++)
             {
-                var name = list[j];
-                int[] list2 = PlayerPrefsX.GetIntArray(name);
-                for (int i = 0; i < list2.Length; i++)
+                var name = nicknames[j];
+                int[] pointsList = PlayerPrefsX.GetIntArray(name);
+                for (int i = 0; i < pointsList.Length; i++)
                 {
-                    var points = list2[i];
+                    var points = pointsList[i];
                     if (points.Equals(score) && !sortingPlayers.ContainsValue(name))
                     {
                         sortingPlayers.Add(counter, name);

@@ -68,14 +68,14 @@ public class MainMenuController : UnityEngine.MonoBehaviour
         playerScores.Sort();
         foreach (object score in playerScores)
         {
-            string[] list = PlayerPrefsX.GetStringArray("allPlayers");
-            for (int j = 0; j < list.Length; j++)
+            string[] nicknames = PlayerPrefsX.GetStringArray("allPlayers");
+            for (int j = 0; j < nicknames.Length; j++)
             {
-                var name = list[j];
-                int[] list2 = PlayerPrefsX.GetIntArray(name);
-                for (int i = 0; i < list2.Length; i++)
+                var name = nicknames[j];
+                int[] pointsList = PlayerPrefsX.GetIntArray(name);
+                for (int i = 0; i < pointsList.Length; i++)
                 {
-                    var points = list2[i];
+                    var points = pointsList[i];
                     if (points.Equals(score) && !sortingPlayers.ContainsValue(name))
                     {
                         sortingPlayers.Add(counter, name);

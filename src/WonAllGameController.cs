@@ -33,11 +33,11 @@ public class WonAllGameController : MonoBehaviour
     		//	We get old stored playerNick names, and the actual playerNick name needs to be added to playerNicknames list.
     		if (PlayerPrefs.HasKey("allPlayers"))
     		{
-    			foreach (string oldPlayerNicknames in PlayerPrefsX.GetStringArray("allPlayers"))
+    			foreach (string oldPlayerNickname in PlayerPrefsX.GetStringArray("allPlayers"))
     			{
     				//	This if check if the current playerNickname is already stored in PlayerPrefsX.
-    				if (MainMenuController.userName == oldPlayerNicknames) {doesPlayerNameExists = true;}
-    				playerNicknames.Add(oldPlayerNicknames);
+    				if (MainMenuController.userName == oldPlayerNickname) {doesPlayerNameExists = true;}
+    				playerNicknames.Add(oldPlayerNickname);
     			}
     			//	If playerNick name doesn't exist, add it.
     			if(!doesPlayerNameExists) 
@@ -70,10 +70,8 @@ public class WonAllGameController : MonoBehaviour
 
      public virtual void OnGUI()
      {
-        float x = 0.0f;
-        float y = 0.0f;
-        x = Camera.main.WorldToScreenPoint(new Vector3(0.0f,0.0f,0.0f)).x;
-        y = Camera.main.WorldToScreenPoint(new Vector3(0.0f,0.0f,0.0f)).y;
+        float x = Camera.main.WorldToScreenPoint(new Vector3(0.0f,0.0f,0.0f)).x;
+        float y = Camera.main.WorldToScreenPoint(new Vector3(0.0f,0.0f,0.0f)).y;
     	GUI.skin = theme;
     	//	If playerprefs are added, then do updating the variables.
     	if (playerScores.length > 0)
@@ -107,12 +105,12 @@ public class WonAllGameController : MonoBehaviour
      static public void GetHighScores()
      {
         //	We take the saved playerPrefs
-    	foreach (string playerArray in PlayerPrefsX.GetStringArray("allPlayers"))
+    	foreach (string nickname in PlayerPrefsX.GetStringArray("allPlayers"))
     	{
     		//	Get all the player scores that was saved and store it in the array - playerScores[]
-    		foreach (int highScores in PlayerPrefsX.GetIntArray(playerArray))
+    		foreach (int points in PlayerPrefsX.GetIntArray(nickname))
     		{
-    		 	playerScores.Add(highScores);
+    		 	playerScores.Add(points);
     		}
     	}
     	playerScores.Sort();//	We sort our scores from lowest to highest.
@@ -120,14 +118,14 @@ public class WonAllGameController : MonoBehaviour
     	foreach (object highScore in playerScores)
     	{
     		//	We take the saved playerPrefs
-    		foreach (string playerArray in PlayerPrefsX.GetStringArray("allPlayers"))
+    		foreach (string nickname in PlayerPrefsX.GetStringArray("allPlayers"))
     		{
     			//	Look through all the player scores that were saved.
-    			foreach (int highScores in PlayerPrefsX.GetIntArray(playerArray))
+    			foreach (int points in PlayerPrefsX.GetIntArray(nickname))
     			{
-    				if (object.Equals(highScores, highScore) && !sortingPlayers.ContainsValue(playerArray))
+    				if (object.Equals(points, highScore) && !sortingPlayers.ContainsValue(nickname))
     				{
-    					sortingPlayers.Add(counter, playerArray);
+    					sortingPlayers.Add(counter, nickname);
     					counter++;
     				}
     			}
