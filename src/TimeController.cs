@@ -10,7 +10,7 @@ public class TimeController : MonoBehaviour
 
 	public static int DucksKilled;
 	
-	public int Counter2;
+	public int secondsLeft;
 	
 	public void Start ()
 	{
@@ -27,7 +27,7 @@ public class TimeController : MonoBehaviour
 	{
 	
 		runtimeInSeconds -= 1 * Time.deltaTime;
-		Counter2 = (int)runtimeInSeconds;
+		secondsLeft = (int)runtimeInSeconds;
 		
 		// if Timer runs out and duckCounter is bigger/equal then 3 
 		if (!(runtimeInSeconds > 0) && duckCounter >= 3 && Application.loadedLevel == 1) Application.LoadLevel(4);
@@ -64,7 +64,7 @@ public class TimeController : MonoBehaviour
 	{
 		// show time, missed ducks and ducks left to hit 
 		GUI.color = Color.black;
-		GUI.Label(new Rect(40, 8, 200, 50), "Time Passed: " + Counter2);
+		GUI.Label(new Rect(40, 8, 200, 50), "Time Passed: " + secondsLeft);
 		GUI.Label(new Rect(180, 8, 200, 50), "Missed Ducks: " + missedDucks);
 		GUI.Label(new Rect(330, 8, 200, 50), "Ducks to Hit: " + duckCounter);
 	}
