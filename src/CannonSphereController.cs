@@ -47,7 +47,7 @@ public class CannonSphereController : MonoBehaviour
                 for (int i = 0; i < 6; i++)
                 {
                     var bulletInstance = Instantiate(bullet, new Vector3(collision.gameObject.transform.position.x,collision.gameObject.transform.position.y,5), transform.rotation);
-                    bulletInstance.AddRelativeForce(new Vector3(1, 1, 1) * 0.2f * 10000);
+                    bulletInstance.AddRelativeForce(Vector3.one * 0.2f * 10000);
                 }
             }else if (collision.gameObject.tag == "DuckLeft")
             {

@@ -68,8 +68,8 @@ public class LostGameController : UnityEngine.MonoBehaviour
 
     public virtual void  OnGUI ()
     {
-        var x = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(0, 0, 0)).x;
-        var y = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(0, 0, 0)).y;
+        var x = UnityEngine.Camera.main.WorldToScreenPoint(UnityEngine.Vector3.zero).x;
+        var y = UnityEngine.Camera.main.WorldToScreenPoint(UnityEngine.Vector3.zero).y;
         UnityEngine.GUI.skin = theme;
 
         if (playerScores.length > 0)

@@ -16,14 +16,11 @@ public class StartLevel3 : MonoBehaviour
 
 	public void OnGUI ()
 	{
-		Vector3 playerPosition;
-		playerPosition = Camera.main.WorldToScreenPoint(new Vector3 (0, 0, 0)); 
-		Vector3 playerPosition2;
-		playerPosition2 = Camera.main.WorldToScreenPoint(new Vector3 (0, 0, 0)); 
+		Vector3 origin = Camera.main.WorldToScreenPoint(Vector3.zero);
 		
 		GUI.skin = theme;
 		
-		if (GUI.Button(new Rect(playerPosition.x - 40, playerPosition2.y + 200, 90, 20), "Start Level 3!")) {
+		if (GUI.Button(new Rect(origin.x - 40, origin.y + 200, 90, 20), "Start Level 3!")) {
 			Application.LoadLevel(3);
 		}
 		

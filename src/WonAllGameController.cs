@@ -70,8 +70,8 @@ public class WonAllGameController : MonoBehaviour
 
      public virtual void OnGUI()
      {
-        float x = Camera.main.WorldToScreenPoint(new Vector3(0.0f,0.0f,0.0f)).x;
-        float y = Camera.main.WorldToScreenPoint(new Vector3(0.0f,0.0f,0.0f)).y;
+        float x = Camera.main.WorldToScreenPoint(Vector3.zero).x;
+        float y = Camera.main.WorldToScreenPoint(Vector3.zero).y;
     	GUI.skin = theme;
     	//	If playerprefs are added, then do updating the variables.
     	if (playerScores.length > 0)
